@@ -1,0 +1,54 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class dialogMover : MonoBehaviour
+{
+    public GameObject Portrait;
+    public GameObject Name;
+    public GameObject nameShadow;
+    public GameObject Dialog;
+
+    public float destPortrait;
+    public float destName;
+    public float destNameShadow;
+    public float destDialog;
+
+    /// <summary>
+    /// Keyed by destination x, so two equal destinations make Add throw in Start.
+    /// </summary>
+    Dictionary<float, GameObject> objectList = new Dictionary<float, GameObject>();
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        objectList.Add(destPortrait, Portrait);
+        objectList.Add(destName, Name);
+        objectList.Add(destNameShadow, nameShadow);
+        objectList.Add(destDialog, Dialog);
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // A new one-frame coroutine per element every frame, which is what drives the slide.
+        foreach (KeyValuePair<float, GameObject> alo in objectList)
+        {
+            StartCoroutine(moveToDest(alo));
+        }
+    }
+
+    IEnumerator moveToDest(KeyValuePair<float, GameObject> mover)
+    {
+        // Each frame moves a thirtieth of the remaining gap, which slows the slide as it nears the
+        // target. A gap of 300 moves 10 on that frame.
+        float Speed = Mathf.Abs(mover.Value.GetComponent<RectTransform>().anchoredPosition.x - mover.Key);
+        // Only moves rightward; an element starting right of its destination stays put.
+        if (mover.Value.GetComponent<RectTransform>().anchoredPosition.x <= mover.Key)
+        {
+            float test = mover.Value.GetComponent<RectTransform>().anchoredPosition.x + Speed / 30;
+            mover.Value.GetComponent<RectTransform>().anchoredPosition = new Vector2(test, mover.Value.GetComponent<RectTransform>().anchoredPosition.y);
+        }
+        yield return null;
+    }
+}
