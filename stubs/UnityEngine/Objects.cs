@@ -72,7 +72,7 @@ namespace UnityEngine
             .SelectMany(c => c.gameObject.Tree()).Prepend(this);
 
         // Every object active in the hierarchy of the loaded scene.
-        internal static IEnumerable<GameObject> Scene => s_Roots.Where(r => r.m_Active).SelectMany(r => r.Tree()).ToList();
+        internal static List<GameObject> Scene => s_Roots.Where(r => r.m_Active).SelectMany(r => r.Tree()).ToList();
     }
 
     public class Component : Object
