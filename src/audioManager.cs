@@ -27,6 +27,8 @@ public class audioManager : MonoBehaviour
 
     public void stopGravityLoopSound()
     {
+        // A start clip still playing must not switch to the loop after the release.
+        StopCoroutine("gravityLoopSound");
         // Loop must be cleared here, otherwise GravityOff would repeat forever on the shared
         // source.
         _audioSource.loop = false;

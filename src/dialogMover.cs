@@ -15,17 +15,17 @@ public class dialogMover : MonoBehaviour
     public float destDialog;
 
     /// <summary>
-    /// Keyed by destination x, so two equal destinations make Add throw in Start.
+    /// Each element with its destination x; two may share a destination.
     /// </summary>
-    Dictionary<float, GameObject> objectList = new Dictionary<float, GameObject>();
+    List<KeyValuePair<float, GameObject>> objectList = new List<KeyValuePair<float, GameObject>>();
 
     // Start is called before the first frame update
     void Start()
     {
-        objectList.Add(destPortrait, Portrait);
-        objectList.Add(destName, Name);
-        objectList.Add(destNameShadow, nameShadow);
-        objectList.Add(destDialog, Dialog);
+        objectList.Add(new KeyValuePair<float, GameObject>(destPortrait, Portrait));
+        objectList.Add(new KeyValuePair<float, GameObject>(destName, Name));
+        objectList.Add(new KeyValuePair<float, GameObject>(destNameShadow, nameShadow));
+        objectList.Add(new KeyValuePair<float, GameObject>(destDialog, Dialog));
     }
 
     // Update is called once per frame

@@ -66,6 +66,18 @@ public class GameTests
     }
 
     [Fact]
+    public void DialogPartsWithEqualDestinationsAllSlide()
+    {
+        var mover = new GameObject("Outro").AddComponent<dialogMover>();
+        GameObject[] parts = { mover.Portrait = new GameObject("P"), mover.Name = new GameObject("N"),
+            mover.nameShadow = new GameObject("S"), mover.Dialog = new GameObject("D") };
+        foreach (GameObject part in parts)
+            part.transform.position = new Vector3(-300, 0, 0);
+        Play("wait 1");
+        Assert.All(parts, p => Assert.InRange(p.transform.position.x, -200, -1));
+    }
+
+    [Fact]
     public void DialogPartRightOfItsDestinationStaysPut()
     {
         GameObject dialog = Get<dialogMover>("Intro").Dialog;

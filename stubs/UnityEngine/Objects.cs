@@ -169,7 +169,9 @@ namespace UnityEngine
 
         public void StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 
-        public void StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Engine.Send(this, methodName));
+        public void StartCoroutine(string methodName) => Engine.StartCoroutine(this, (IEnumerator)Engine.Send(this, methodName), methodName);
+
+        public void StopCoroutine(string methodName) => Engine.StopCoroutine(this, methodName);
 
         internal override Component CopyTo(GameObject owner)
         {
