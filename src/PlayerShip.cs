@@ -54,8 +54,8 @@ public class PlayerShip : Ship
     {
         // Uses the gap between speed magnitudes, so equal speeds head-on deal nothing; speeds 5
         // and 2 with multiplier 10 give 30.
-        int dam = (int)(Mathf.Abs(coll.rigidbody.velocity.magnitude - coll.otherRigidbody.velocity.magnitude) * m_DamageMutiplier);
-        m_HP -= dam;
+        int damages = (int)(Mathf.Abs(coll.rigidbody.velocity.magnitude - coll.otherRigidbody.velocity.magnitude) * m_DamageMutiplier);
+        m_HP -= damages;
         if (m_HP <= 0)
         {
             Die();

@@ -32,9 +32,9 @@ public class dialogMover : MonoBehaviour
     void Update()
     {
         // A new one-frame coroutine per element every frame, which is what drives the slide.
-        foreach (KeyValuePair<float, GameObject> alo in objectList)
+        foreach (KeyValuePair<float, GameObject> part in objectList)
         {
-            StartCoroutine(moveToDest(alo));
+            StartCoroutine(moveToDest(part));
         }
     }
 
@@ -42,12 +42,12 @@ public class dialogMover : MonoBehaviour
     {
         // Each frame moves a thirtieth of the remaining gap, which slows the slide as it nears the
         // target. A gap of 300 moves 10 on that frame.
-        float Speed = Mathf.Abs(mover.Value.GetComponent<RectTransform>().anchoredPosition.x - mover.Key);
+        float gap = Mathf.Abs(mover.Value.GetComponent<RectTransform>().anchoredPosition.x - mover.Key);
         // Only moves rightward; an element starting right of its destination stays put.
         if (mover.Value.GetComponent<RectTransform>().anchoredPosition.x <= mover.Key)
         {
-            float test = mover.Value.GetComponent<RectTransform>().anchoredPosition.x + Speed / 30;
-            mover.Value.GetComponent<RectTransform>().anchoredPosition = new Vector2(test, mover.Value.GetComponent<RectTransform>().anchoredPosition.y);
+            float newX = mover.Value.GetComponent<RectTransform>().anchoredPosition.x + gap / 30;
+            mover.Value.GetComponent<RectTransform>().anchoredPosition = new Vector2(newX, mover.Value.GetComponent<RectTransform>().anchoredPosition.y);
         }
         yield return null;
     }
