@@ -28,10 +28,10 @@ public class Earth : MonoBehaviour
         Color color = m_Earth.color;
         // Blend goes from 0 at full health to 1 at 1 HP. m_HP must stay above 1, or the divisor is
         // zero.
-        color.r = Mathf.Lerp(m_EarthColor.r, 1, ((float)m_HP - (float)m_CurrentHP) / ((float)m_HP - 1));
-        color.g = Mathf.Lerp(m_EarthColor.g, 0.220f, ((float)m_HP - (float)m_CurrentHP) / ((float)m_HP - 1));
+        color.r = Mathf.Lerp(m_EarthColor.r, 1, ((float)m_HP - m_CurrentHP) / (m_HP - 1));
+        color.g = Mathf.Lerp(m_EarthColor.g, 0.220f, ((float)m_HP - m_CurrentHP) / (m_HP - 1));
         // Blue fades twice as fast, reaching zero halfway down.
-        color.b = Mathf.Lerp(m_EarthColor.b, 0, 2f * ((float)m_HP - (float)m_CurrentHP) / ((float)m_HP - 1));
+        color.b = Mathf.Lerp(m_EarthColor.b, 0, 2f * (m_HP - m_CurrentHP) / (m_HP - 1));
         m_Earth.color = color;
     }
 

@@ -8,7 +8,7 @@ public class cameraResizer : MonoBehaviour
         // Width-to-height ratio of 1.25 that the game view is kept at.
         float targetaspect = 1.25f;
 
-        float windowaspect = (float)Screen.width / (float)Screen.height;
+        float windowaspect = (float)Screen.width / Screen.height;
 
         float scaleheight = windowaspect / targetaspect;
 
